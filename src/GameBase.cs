@@ -242,7 +242,7 @@ namespace RALRALOR
             AppMain.lastTime = DateTime.UtcNow.Ticks;
             Scheduler.Instance.UnscheduleAll();
             sprites = new List<ASprite>();
-            counter = 3;
+            counter = counter_start;
             run = false;
             pause = false;
             scene.Cleanup();
