@@ -65,8 +65,30 @@ namespace RALRALOR
 				break;
 			}
 		}
+		/// <summary>
+		/// Takes obj out of the layer that the code names, as addChild puts it in; any other code removes nothing.
+		/// </summary>
 		public void remChild(String layer, ref ASprite obj){
-			
+			switch (layer) {
+			case "b":
+				Background.RemoveChild (obj, true);
+				break;
+			case "w":
+				World.RemoveChild (obj, true);
+				break;
+			case "e":
+				EffectsLayer.RemoveChild (obj, true);
+				break;
+			case "f":
+				Foreground.RemoveChild (obj, true);
+				break;
+			case "c":
+				Curtains.RemoveChild (obj, true);
+				break;
+			case "i":
+				Interface.RemoveChild (obj, true);
+				break;
+			}
 		}
 		public void Build(){
 			AddChild (Background);
