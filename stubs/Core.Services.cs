@@ -26,8 +26,6 @@ namespace Sce.PlayStation.Core.Services
 	public enum InAppPurchaseCommand
 	{
 		None = 0,
-		GetProductInfo,
-		GetTicketInfo,
 		Purchase,
 		Consume,
 	}

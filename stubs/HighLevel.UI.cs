@@ -41,11 +41,11 @@ namespace Sce.PlayStation.HighLevel.UI
 	[Flags] public enum Anchors { None = 0, Width = 1, Height = 2 }
 	public enum LineBreak { Character, Word }
 	public enum ImageScaleType { Stretch, AspectOutside }
-	public enum FourWayDirection { Up, Down, Left, Right }
+	public enum FourWayDirection { Up, Left, Right }
 	public enum FlickDirection { Horizontal, Vertical }
-	public enum VerticalAlignment { Top, Middle, Bottom }
-	public enum TextTrimming { None, Character }
-	public enum ScrollBarVisibility { Visible, Invisible }
+	public enum VerticalAlignment { Top }
+	public enum TextTrimming { Character }
+	public enum ScrollBarVisibility { Visible }
 
 	/// <summary>The file must exist.</summary>
 	public class ImageAsset
