@@ -35,7 +35,7 @@ namespace RALRALOR
 			public int to;
 			public float seconds;
 			public bool loop;
-			private float time;
+			public float time;
 
 			public override void Update(float dt)
 			{
@@ -82,9 +82,10 @@ namespace RALRALOR
 		public void SetAnimation(string name)
 		{
 			TileAnimation animation = animations[name];
+			animation.time = 0;
 			BodySprite.StopAllActions();
 			BodySprite.TileIndex1D = animation.from;
-			BodySprite.RunAction(new TileAnimation() { from = animation.from, to = animation.to, seconds = animation.seconds, loop = animation.loop });
+			BodySprite.RunAction(animation);
 		}
 
 		public void set_mass(float m)
