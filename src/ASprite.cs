@@ -63,15 +63,17 @@ namespace RALRALOR
 			TextureInfo info = new TextureInfo(texture, new Vector2i(columns, rows));
 			BodySprite = new SpriteTile(info);
 			bounds = new Bounds2(new Vector2(0, 0), info.TileSizeInPixels);
+			BodySprite.Quad.S = bounds.Max;
 			AddChild(BodySprite);
 		}
 
 		/// <summary>
-		/// Multiplies the size.
+		/// Multiplies the size, drawn and colliding.
 		/// </summary>
 		public void scale(float x, float y)
 		{
 			bounds.Max = bounds.Max * new Vector2(x, y);
+			BodySprite.Quad.S = bounds.Max;
 		}
 
 		public void AddAnimation(string name, int from, int to, float seconds, bool loop)

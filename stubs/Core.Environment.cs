@@ -102,6 +102,10 @@ namespace Sce.PlayStation.Core.Environment
 			case "tilt":
 				Motion.data.Acceleration.X = Number(w[1]);
 				break;
+			case "stick":
+				GamePad.data.AnalogLeftX = Number(w[1]);
+				GamePad.data.AnalogLeftY = Number(w[2]);
+				break;
 			case "wait":
 				waiting = (int)Number(w[1]) - 1;
 				break;

@@ -34,7 +34,7 @@ namespace Sce.PlayStation.Core.Input
 
 	public static class GamePad
 	{
-		private static GamePadData data;
+		internal static GamePadData data;
 
 		public static GamePadData GetData(int deviceIndex)
 		{

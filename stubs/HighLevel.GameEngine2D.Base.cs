@@ -25,6 +25,12 @@ namespace Sce.PlayStation.HighLevel.GameEngine2D.Base
 		}
 	}
 
+	/// <summary>A quad's placement; S is its size, the unit square until set.</summary>
+	public struct TRS
+	{
+		public Vector2 S;
+	}
+
 	public struct Bounds2
 	{
 		public Vector2 Min;

@@ -1,6 +1,6 @@
 // Stand-in for the PlayStation Mobile SDK's Sce.PlayStation.HighLevel.GameEngine2D, written for this project. Nodes
 // keep what is set on them and draw nothing; the Director runs the scheduler and the actions with a frame's dt of
-// 1/60 s, and its text screen lists the visible labels and sprite tiles in drawing order.
+// 1/60 s, and its text screen lists the visible labels and sprite tiles (with their drawn size) in drawing order.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -164,6 +164,8 @@ namespace Sce.PlayStation.HighLevel.GameEngine2D
 	{
 		public TextureInfo TextureInfo { get; set; }
 		public int TileIndex1D { get; set; }
+		/// <summary>Drawn as this quad.</summary>
+		public TRS Quad = new TRS() { S = new Vector2(1, 1) };
 
 		public SpriteTile(TextureInfo texture_info)
 		{
@@ -172,8 +174,8 @@ namespace Sce.PlayStation.HighLevel.GameEngine2D
 
 		internal override string Describe(Vector2 world)
 		{
-			return string.Format(CultureInfo.InvariantCulture, "SpriteTile: {0} tile {1} at {2:0.##}, {3:0.##}",
-				TextureInfo.Texture.FileName, TileIndex1D, world.X, world.Y);
+			return string.Format(CultureInfo.InvariantCulture, "SpriteTile: {0} tile {1} at {2:0.##}, {3:0.##} size {4:0.##} x {5:0.##}",
+				TextureInfo.Texture.FileName, TileIndex1D, world.X, world.Y, Quad.S.X, Quad.S.Y);
 		}
 	}
 

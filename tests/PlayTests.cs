@@ -9,25 +9,34 @@ namespace RALRALOR.Tests
 		public void Circle_plays_the_level_the_ball_falls_bounces_and_steers_while_platforms_scroll_in()
 		{
 			Start();
+			Frame("stick 0.05 0");
 			Frame("Circle");
 			string screen = Dump();
 			Assert.StartsWith("screen: GALTATRA_Scene2D\n", screen);
-			Assert.Contains("SpriteTile: /Application/assets/textures/level1.png tile 0 at 0, 0\n", screen);
+			Assert.Contains("SpriteTile: /Application/assets/textures/level1.png tile 0 at 0, 0 size 960 x 513\n", screen);
 			float[] start = Ball(screen);
 
 			Assert.Contains("sound: /Application/assets/sounds/eq.wav", Frames(58));
 			screen = Dump();
 			Assert.Matches("Label: Time:1[.,]0\\d*'\n", screen);
-			Assert.Matches("game.png tile [0-2] at 896, 0\n", screen);
+			Assert.Matches("game.png tile [0-2] at 896, 0 size 64 x 64\n", screen);
 			float bounced = Ball(screen)[1];
 			Assert.True(bounced > 0 && bounced < start[1], screen);
+			Assert.Equal(start[0], Ball(screen)[0]);
 			Assert.True(Ball(Dump())[1] > bounced);
 
+			// The arrows win over the stick, which then pushes on its own once past its deadzone.
+			Frame("stick -0.6 0");
 			Frames(20, "Right");
 			screen = Dump();
 			Assert.True(Ball(screen)[0] > start[0]);
 			Frames(40);
-			Assert.Matches("game.png tile [0-2] at 832, 0\n", Dump());
+			screen = Dump();
+			Assert.Matches("game.png tile [0-2] at 832, 0 size 64 x 64\n", screen);
+			float right = Ball(screen)[0];
+			Frames(30);
+			Assert.True(Ball(Dump())[0] < right);
+			Frame("stick 0 0");
 		}
 
 		[Fact]
@@ -38,7 +47,7 @@ namespace RALRALOR.Tests
 			Frames(10);
 			Frame("Start");
 			string paused = Dump();
-			Assert.Contains("SpriteTile: /Application/assets/textures/milchglas.png tile 0 at 0, 0\nSpriteTile: /Application/assets/sprites/game.png tile 56 at 600, 272\nSpriteTile: /Application/assets/sprites/game.png tile 58 at 240, 272\n", paused);
+			Assert.Contains("SpriteTile: /Application/assets/textures/milchglas.png tile 0 at 0, 0 size 960 x 544\nSpriteTile: /Application/assets/sprites/game.png tile 56 at 600, 272 size 64 x 64\nSpriteTile: /Application/assets/sprites/game.png tile 58 at 240, 272 size 64 x 64\n", paused);
 			Frames(10);
 			Assert.Equal(paused, Dump());
 
@@ -68,7 +77,7 @@ namespace RALRALOR.Tests
 			Frame("Circle");
 			Until("sound: /Application/assets/sounds/win.wav", 70);
 			string screen = Dump();
-			Assert.Contains("SpriteTile: /Application/assets/sprites/win.png tile 0 at 240, 32\n", screen);
+			Assert.Contains("SpriteTile: /Application/assets/sprites/win.png tile 0 at 240, 32 size 480 x 480\n", screen);
 			Assert.Contains("Label: Time:1'\n", screen);
 
 			Frame("Circle");
@@ -88,7 +97,7 @@ namespace RALRALOR.Tests
 			Start();
 			Frame("Circle");
 			Until("sound: /Application/assets/sounds/loose.wav", 400, "Right");
-			Assert.Contains("SpriteTile: /Application/assets/sprites/dead.png tile 0 at 240, 32\n", Dump());
+			Assert.Contains("SpriteTile: /Application/assets/sprites/dead.png tile 0 at 240, 32 size 480 x 480\n", Dump());
 
 			Frame("Circle");
 			string time = File.ReadAllText(Best);
@@ -121,7 +130,7 @@ namespace RALRALOR.Tests
 			Frames(30);
 			Frame("Circle");
 			Frames(60);
-			Assert.Matches("game.png tile [0-2] at 896, 0\n", Dump());
+			Assert.Matches("game.png tile [0-2] at 896, 0 size 64 x 64\n", Dump());
 		}
 
 		[Fact]

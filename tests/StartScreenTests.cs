@@ -33,7 +33,9 @@ namespace RALRALOR.Tests
 			Assert.Contains("PopupList PopupList_1: Bouncing Ball\nLabel Label_4: 0.6M / 1.1E\n", screen);
 
 			Frame("Circle");
-			Ball(Dump(), 21);
+			screen = Dump();
+			Ball(screen, 21);
+			Assert.Matches("game.png tile 2[1-3] at [-\\d.]+, [-\\d.]+ size 44.8 x 44.8\n", screen);
 
 			Start(FlummiOwned);
 			Frame("tap 560 360");
@@ -76,7 +78,7 @@ namespace RALRALOR.Tests
 			Assert.DoesNotContain("menu.wav", Frames(30, "drag 640 150 640 280"));
 
 			Frame("Circle");
-			Assert.Contains("SpriteTile: /Application/assets/textures/level2.png tile 0 at 0, 0\n", Dump());
+			Assert.Contains("SpriteTile: /Application/assets/textures/level2.png tile 0 at 0, 0 size 960 x 513\n", Dump());
 		}
 
 		[Fact]
