@@ -165,7 +165,10 @@ namespace RALRALOR
                 // Two edge contacts less than half a second apart count as a loss, so the ball
                 // cannot sit on an edge.
                 if (new TimeSpan(now - last_touch).TotalSeconds < 0.5)
+                {
                     gameOver(0);
+                    return;
+                }
                 last_touch = DateTime.UtcNow.Ticks;
 
                 //! sounds
@@ -447,9 +450,9 @@ namespace RALRALOR
             // sprite.
             for (int i = sprites.Count - 1; !(i < 0); --i )
             {
-                // Each sprite moves left by its own width per 1/60 s. A sprite is removed once its
-                // left edge would go past 0.
-                float p = sprites[i].Position.X - sprites[i].bounds.Max.X * dt * 60;
+                // Each sprite moves left by its own width per call, that is per level entry. A
+                // sprite is removed once its left edge would go past 0.
+                float p = sprites[i].Position.X - sprites[i].bounds.Max.X;
                 if ( p < 0)
                     remove_sprite(i);
                 else
