@@ -65,11 +65,11 @@ namespace RALRALOR
             switch (level_vals[counter])
             {
                 case "0":
-                    ASprite b10 = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/game.png"], 8, 8);
-                    b10.AddAnimation("idl", 0, 3, 1.0f, true);
-                    b10.SetAnimation("idl");
-                    b10.bounce = 1.2f;
-                    add_bottom(b10);
+                    ASprite b0 = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/game.png"], 8, 8);
+                    b0.AddAnimation("idl", 0, 3, 1.0f, true);
+                    b0.SetAnimation("idl");
+                    b0.bounce = 1.2f;
+                    add_bottom(b0);
                     break;
                 case "1":
                     ASprite b1 = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/game.png"], 8, 8);
@@ -266,27 +266,27 @@ namespace RALRALOR
         private void make_wait_for(string type)
         {
             scene.reset_Interface();
-            ASprite lose_sprite;
+            ASprite end_sprite;
             if (type == "win")
             {
-                lose_sprite = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/win.png"], 3, 3);
-                lose_sprite.AddAnimation("idle", 0, 9, 1.0f, true);
+                end_sprite = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/win.png"], 3, 3);
+                end_sprite.AddAnimation("idle", 0, 9, 1.0f, true);
                 SoundSystem.Play("/Application/assets/sounds/win.wav");
             }
             else
             {
-                lose_sprite = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/dead.png"], 3, 2);
-                lose_sprite.AddAnimation("idle", 0, 6, 1.0f, true);
+                end_sprite = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/dead.png"], 3, 2);
+                end_sprite.AddAnimation("idle", 0, 6, 1.0f, true);
                 SoundSystem.Play("/Application/assets/sounds/loose.wav");
             }
 
-            lose_sprite.SetAnimation("idle");
+            end_sprite.SetAnimation("idle");
             // Both axes are scaled to half the play width, so the win or lose image becomes a
             // square.
-            lose_sprite.scale((play_screen[0] / 2) / lose_sprite.bounds.Max.X , (play_screen[0] / 2) / lose_sprite.bounds.Max.Y);
-            lose_sprite.Position = new Vector2(screen[0] / 2 - lose_sprite.bounds.Max.X / 2, screen[1] / 2 - lose_sprite.bounds.Max.Y / 2);
+            end_sprite.scale((play_screen[0] / 2) / end_sprite.bounds.Max.X , (play_screen[0] / 2) / end_sprite.bounds.Max.Y);
+            end_sprite.Position = new Vector2(screen[0] / 2 - end_sprite.bounds.Max.X / 2, screen[1] / 2 - end_sprite.bounds.Max.Y / 2);
             scene.reset_Background();
-            scene.Interface.AddChild(lose_sprite);
+            scene.Interface.AddChild(end_sprite);
         }
 
         /// <summary>
@@ -331,10 +331,10 @@ namespace RALRALOR
             score_label.HeightScale = 2.0f;
             score_label.Position = new Vector2(0, screen[1] - score_label.CharWorldHeight);
             score_label.Color = new Vector4(0f, 0f, 0f, 1f);
-            ASprite fliepfe = new ASprite(TextureContainer.TexturDatabase["/Application/assets/textures/milchglas.png"],1,1);
-            fliepfe.scale(screen[0], score_label.CharWorldHeight + 2);
-            fliepfe.Position = new Vector2(0, screen[1] - score_label.CharWorldHeight);
-            scene.Foreground.AddChild(fliepfe);
+            ASprite score_bar = new ASprite(TextureContainer.TexturDatabase["/Application/assets/textures/milchglas.png"],1,1);
+            score_bar.scale(screen[0], score_label.CharWorldHeight + 2);
+            score_bar.Position = new Vector2(0, screen[1] - score_label.CharWorldHeight);
+            scene.Foreground.AddChild(score_bar);
             scene.Foreground.AddChild(score_label);
         }
 
@@ -349,8 +349,8 @@ namespace RALRALOR
 
         private void make_interface()
         {
-            ASprite interface1 = new ASprite(TextureContainer.TexturDatabase["/Application/assets/textures/milchglas.png"], 1, 1);
-            interface1.scale(screen[0], screen[1]);
+            ASprite pause_backdrop = new ASprite(TextureContainer.TexturDatabase["/Application/assets/textures/milchglas.png"], 1, 1);
+            pause_backdrop.scale(screen[0], screen[1]);
             play = new ASprite(TextureContainer.TexturDatabase["/Application/assets/sprites/game.png"], 8, 8);
             play.Position = new Vector2(screen[0] / 4 * 2.5f, screen[1] / 2);
             play.AddAnimation("idle", 56, 58, 1.0f, true);
@@ -359,7 +359,7 @@ namespace RALRALOR
             quit.Position = new Vector2(screen[0] / 4, screen[1] / 2);
             quit.AddAnimation("idle", 58, 60, 1.0f, true);
             quit.SetAnimation("idle");
-            scene.Interface.AddChild(interface1);
+            scene.Interface.AddChild(pause_backdrop);
             scene.Interface.AddChild(play);
             scene.Interface.AddChild(quit);
             scene.Interface.Visible = false;
@@ -373,8 +373,7 @@ namespace RALRALOR
             player.set_mass(ball.mass);
             player.scale(ball.scale, ball.scale);
             player.bounce = ball.bounce;
-            Vector2 pos = new Vector2(screen[0] / 2, screen[1] / 2);
-            player.Position = pos;
+            player.Position = new Vector2(screen[0] / 2, screen[1] / 2);
             scene.Foreground.AddChild(player);
         }
 
@@ -384,7 +383,6 @@ namespace RALRALOR
         {
             GamePadData data = GamePad.GetData(0);
             Input2.TouchData touch = Input2.Touch00;
-            MotionData mot = Motion.GetData(0);
             if (touch.Down)
                 terminate();
             else
@@ -488,7 +486,7 @@ namespace RALRALOR
             Scheduler.Instance.UnscheduleAll(scene);
             Scheduler.Instance.Schedule(scene, TickGame);
             // Platforms and hazards spawn once a second, while TickGame runs every frame.
-            Scheduler.Instance.Schedule(scene, TickBottom, 1.0f + 0.0f);
+            Scheduler.Instance.Schedule(scene, TickBottom, 1.0f);
             pause = false;
             scene.Interface.Visible = false;
             AnimationenPause = false;
