@@ -44,37 +44,37 @@ namespace RALRALOR
 		private static string actionLabel;
 		private static bool actionTicketIsOK;
 		private static int actionTicketCount;
-		private static string[] my_words = { "Bouncing Ball", "skull", "neon", "water", "golf", "tennis", "football", "Default" };
+		private static string[] ball_names = { "Bouncing Ball", "skull", "neon", "water", "golf", "tennis", "football", "Default" };
 		public static Dictionary<string, MyProduct> products = new Dictionary<string, MyProduct>();
 
-		private static MyProduct get_for(String idx, bool ti)
+		private static MyProduct get_for(String label, bool ticket)
 		{
 			MyProduct _new;
-			switch (idx)
+			switch (label)
 			{
 				case "FLUMMI":
-					_new = new MyProduct() { id = my_words[0], mass = .6f, bounce = 1.1f, ticket = ti, min = 21, max = 24, scale = .7f };
+					_new = new MyProduct() { id = ball_names[0], mass = .6f, bounce = 1.1f, ticket = ticket, min = 21, max = 24, scale = .7f };
 					break;
 				case "TOTENK":
-					_new = new MyProduct() { id = my_words[1], mass = 1.3f, bounce = .98f, ticket = ti, min = 27, max = 30, scale = 1f };
+					_new = new MyProduct() { id = ball_names[1], mass = 1.3f, bounce = .98f, ticket = ticket, min = 27, max = 30, scale = 1f };
 					break;
 				case "NEONBA":
-					_new = new MyProduct() { id = my_words[2], mass = .9f, bounce = 1f, ticket = ti, min = 33, max = 36, scale = .9f };
+					_new = new MyProduct() { id = ball_names[2], mass = .9f, bounce = 1f, ticket = ticket, min = 33, max = 36, scale = .9f };
 					break;
 				case "WASSER":
-					_new = new MyProduct() { id = my_words[3], mass = .3f, bounce = .97f, ticket = ti, min = 24, max = 27, scale = 1.1f };
+					_new = new MyProduct() { id = ball_names[3], mass = .3f, bounce = .97f, ticket = ticket, min = 24, max = 27, scale = 1.1f };
 					break;
 				case "GOLFBA":
-					_new = new MyProduct() { id = my_words[4], mass = .9f, bounce = .99f, ticket = ti, min = 30, max = 33, scale = .5f };
+					_new = new MyProduct() { id = ball_names[4], mass = .9f, bounce = .99f, ticket = ticket, min = 30, max = 33, scale = .5f };
 					break;
 				case "TENNIS":
-					_new = new MyProduct() { id = my_words[5], mass = .7f, bounce = 1.02f, ticket = ti, min = 36, max = 39, scale = .7f };
+					_new = new MyProduct() { id = ball_names[5], mass = .7f, bounce = 1.02f, ticket = ticket, min = 36, max = 39, scale = .7f };
 					break;
 				case "FOOTBA":
-					_new = new MyProduct() { id = my_words[6], mass = 1f, bounce = 1.01f, ticket = ti, min = 39, max = 42, scale = 1f };
+					_new = new MyProduct() { id = ball_names[6], mass = 1f, bounce = 1.01f, ticket = ticket, min = 39, max = 42, scale = 1f };
 					break;
 				default:
-					_new = new MyProduct() { id = my_words[7], mass = 1f, bounce = 1f, ticket = ti, min = 18, max = 21, scale = 1f };
+					_new = new MyProduct() { id = ball_names[7], mass = 1f, bounce = 1f, ticket = ticket, min = 18, max = 21, scale = 1f };
 					break;
 			}
 
@@ -83,18 +83,16 @@ namespace RALRALOR
 
 		public static void check_lang()
 		{
-			string tmp = UIStringTable.UILanguage.ToString();
-
-			switch (tmp)
+			switch (UIStringTable.UILanguage)
 			{
-				case "German":
-					my_words = new string[] { "Flummi", "Totenkopf", "Neon", "Wasser", "Golf", "Tennis", "Fußball", "Default" };
+				case UILanguage.German:
+					ball_names = new string[] { "Flummi", "Totenkopf", "Neon", "Wasser", "Golf", "Tennis", "Fußball", "Default" };
 					break;
-				case "French":
-					my_words = new string[] { "Bouncing Ball", "crâne", "néon", "eau", "golf", "tennis", "football", "par défaut" };
+				case UILanguage.French:
+					ball_names = new string[] { "Bouncing Ball", "crâne", "néon", "eau", "golf", "tennis", "football", "par défaut" };
 					break;
 				default:
-					my_words = new string[] { "Bouncing Ball", "skull", "neon", "water", "golf", "tennis", "football", "Default" };
+					ball_names = new string[] { "Bouncing Ball", "skull", "neon", "water", "golf", "tennis", "football", "Default" };
 					break;
 			}
 		}
@@ -129,14 +127,14 @@ namespace RALRALOR
 
 			InAppPurchaseProduct prod = dialog.ProductList[actionLabel];
 			bool consumable = prod.TicketType == InAppPurchaseTicketType.Consumable;
-			int aftr = (!actionTicketIsOK ? 0 : !consumable ? 1 : actionTicketCount);
-			int bfre = (!prod.IsTicketValid ? 0 : !consumable ? 1 : prod.ConsumableTicketCount);
-			bool lower = (cmd == InAppPurchaseCommand.Purchase);
-			int diff = (!lower ? aftr - bfre : bfre - aftr);
+			int before = (!actionTicketIsOK ? 0 : !consumable ? 1 : actionTicketCount);
+			int after = (!prod.IsTicketValid ? 0 : !consumable ? 1 : prod.ConsumableTicketCount);
+			bool purchase = (cmd == InAppPurchaseCommand.Purchase);
+			int diff = (!purchase ? before - after : after - before);
 			if (diff > 0)
 			{
-				if (lower && store.Purchased != null) store.Purchased(prod);
-				if (!lower && store.Consumed != null) store.Consumed(prod, diff);
+				if (purchase && store.Purchased != null) store.Purchased(prod);
+				if (!purchase && store.Consumed != null) store.Consumed(prod, diff);
 			}
 		}
 
@@ -172,14 +170,14 @@ namespace RALRALOR
 			{
 				string[] parts = save.Split(',');
 				int i = 0;
-				bool should = false;
+				bool owned = false;
 				try
 				{
 					while (i < parts.Length - 1)
 					{
-						should = System.Convert.ToBoolean(parts[i + 1]);
-						products.Add(parts[i], get_for(parts[i], should));
-						if (should)
+						owned = System.Convert.ToBoolean(parts[i + 1]);
+						products.Add(parts[i], get_for(parts[i], owned));
+						if (owned)
 							AppMain.sc.PopupList_1.ListItems.Insert(AppMain.sc.PopupList_1.ListItems.Count, products[parts[i]].id);
 						i += 2;
 					}
@@ -276,7 +274,7 @@ namespace RALRALOR
 			foreach (KeyValuePair<String, MyProduct> entry in products)
 			{
 				if (entry.Value.id == id)
-					return products[entry.Key];
+					return entry.Value;
 			}
 
 			return products["DEFAULT"];
