@@ -136,14 +136,14 @@ namespace RALRALOR
 		/// at (470, 262); the height can reach zero or go negative.
 		/// </summary>
 		public void zoom_in(int step){
-			screen_zoom [0] -= (float)step;
-			screen_zoom [1] -= (float)step;
+			screen_zoom [0] -= step;
+			screen_zoom [1] -= step;
 			zoom = true;
 			camera.SetViewFromHeightAndCenter (screen_zoom [1], new Vector2 (screen_zoom [0], screen_zoom [1]) / 2);
 		}
 		public void zoom_out(int step){
-			screen_zoom [0] += (float)step;
-			screen_zoom [1] += (float)step;
+			screen_zoom [0] += step;
+			screen_zoom [1] += step;
 			zoom = true;
 			camera.SetViewFromHeightAndCenter (screen_zoom [1], new Vector2 (screen_zoom [0], screen_zoom [1]) / 2);
 		}

@@ -514,7 +514,7 @@ namespace RALRALOR
 		/// </summary>
 		public void switch_motion()
 		{
-			MotionUse = CheckBox_1.Checked ? false : true;
+			MotionUse = !CheckBox_1.Checked;
 		}
 	}
 }
